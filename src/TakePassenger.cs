@@ -15,7 +15,7 @@ public class TakePassenger : MonoBehaviour
         if(other.gameObject.tag == "PlayerCar")
         {
             BlackPanel.SetActive(true);
-            StartCoroutine(fadeOut());
+            blackScreen.StartCoroutine(fadeOut());
             helpingMale.SetActive(false);
             if(male!=null)
             {
