@@ -253,7 +253,7 @@ public class Scene
         return button;
     }
 
-    static GameObject Child(GameObject parent, string name, Vector3 position, bool active = true)
+    public static GameObject Child(GameObject parent, string name, Vector3 position, bool active = true)
     {
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform);

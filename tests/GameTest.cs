@@ -42,15 +42,6 @@ public abstract class GameTest
         return zone.AddComponent<T>();
     }
 
-    protected static GameObject Child(GameObject parent, string name, Vector3 position, bool active = true)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform);
-        child.transform.position = position;
-        child.SetActive(active);
-        return child;
-    }
-
     protected static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"expected {expected}, was {actual}");

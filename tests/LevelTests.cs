@@ -89,7 +89,7 @@ public class LevelTests : GameTest
         zone.RequirePosition = true;
         zone.showDoingWrongInfo = true;
         zone.instructionsText = "Only the mom can ask the cashier";
-        Transform pose = Child(zone.gameObject, "Pose", new Vector3(21, 0, 11)).transform;
+        Transform pose = Scene.Child(zone.gameObject, "Pose", new Vector3(21, 0, 11)).transform;
         pose.rotation = Quaternion.Euler(0, 90, 0);
 
         GameObject stranger = new GameObject("Stranger");
@@ -127,5 +127,26 @@ public class LevelTests : GameTest
         Assert.True(scene.gameManager.m_StartPopUp.activeSelf);
         Assert.Equal("Find and kill a  bad guy patrolling around Shopping Mall!", scene.startText.text);
         Assert.Null(scene.levelManager.CLevelSpecifics);
+    }
+
+    [Fact]
+    public void GoalZonesFreezeTheBodyAboveAColliderAndIgnoreOtherLayers()
+    {
+        Scene scene = Play(4);
+        TriggerLevelEnd layered = Zone<TriggerLevelEnd>("Ramp", Vector3.zero, scene.levelManager.gameObject);
+        layered.detectionBase = TriggerLevelEnd.DetectionBase.LAYER;
+        Engine.Enter(scene.Player.GetComponent<Collider>(), layered.gameObject);
+        Assert.True(LevelState.isArrowNeeded());
+
+        TransistionIntoState gate = Zone<TransistionIntoState>("Gate", Vector3.zero, scene.levelManager.gameObject);
+        GameObject bike = new GameObject("Bike");
+        Rigidbody body = bike.AddComponent<Rigidbody>();
+        GameObject seat = Scene.Child(bike, "Seat", Vector3.zero);
+        seat.tag = "Player";
+        Engine.Enter(seat.AddComponent<BoxCollider>(), gate.gameObject);
+        Assert.Equal(RigidbodyConstraints.FreezeAll, body.constraints);
+        Assert.False(LevelState.isArrowNeeded());
+        Scene.Wait(3.1f);
+        Assert.True(LevelState.levelCleared());
     }
 }
