@@ -72,6 +72,10 @@ void Show()
     Console.WriteLine("  open: " + string.Join(", ", Enumerable.Range(0, hud.childCount).Select(i => hud.GetChild(i).gameObject).Where(g => windows.Contains(g.name) && g.activeSelf).Select(g => g.name))
         + " | buttons: " + string.Join(", ", scene.buttons.Where(b => b.Value.gameObject.activeInHierarchy).Select(b => b.Key)));
     Console.WriteLine("  " + scene.Player.name + " at " + scene.Player.transform.position);
+    if (scene.trolley.activeInHierarchy)
+    {
+        Console.WriteLine("  trolley at " + scene.trolley.transform.position + " with " + scene.trolley.GetComponent<TrollyController>().CartItems.Count + " items");
+    }
     foreach (GameObject walker in new[] { scene.theif, scene.theif2, scene.guard }.Where(w => w.activeInHierarchy))
     {
         Console.WriteLine("  " + walker.name + " at " + walker.transform.position + (walker.GetComponent<Animator>().GetBool("run") ? ", running" : ""));

@@ -213,6 +213,7 @@ public class Scene
         GameObject zone = Zone(specifics, "MangoJuice", position);
         Child(zone, "StandPoint", position + new Vector3(0, 0, -1));
         item = Child(zone, "Juice", position + new Vector3(0, 1, 0.5f));
+        item.AddComponent<Rigidbody>();
         PickItem pickItem = zone.AddComponent<PickItem>();
         pickItem.jobtype = PickItem.JOBTYPE.PICKUP_ITEM;
         pickItem.item = item;

@@ -87,6 +87,9 @@ public class CharacterTests : GameTest
         Assert.Contains(scene.item, PlayerCollection.ItemCollected);
         Assert.False(scene.item.activeSelf);
         Assert.Same(trolley.m_Items, Assert.Single(trolley.CartItems).parent);
+        Scene.Wait(0.05f);
+        Assert.Null(trolley.CartItems[0].GetComponent<Rigidbody>());
+        Assert.NotNull(scene.item.GetComponent<Rigidbody>());
         Near(scene.zones["MangoJuice"].transform.GetChild(0).position, dad.transform.position);
 
         Assert.True(scene.Press("UnHook"));
