@@ -160,12 +160,9 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         internal object Clone() => MemberwiseClone();
     }
