@@ -8,7 +8,13 @@ using UnityEngine.AI;
 public class HumanAIMovement : MonoBehaviour
 {
     public Transform destination;
+    NavMeshAgent m_Agent;
     bool m_Running;
+
+    void Awake()
+    {
+        m_Agent = GetComponent<NavMeshAgent>();
+    }
 
     public void Run()
     {
@@ -20,7 +26,7 @@ public class HumanAIMovement : MonoBehaviour
     {
         if (m_Running)
         {
-            GetComponent<NavMeshAgent>().SetDestination(destination.position);
+            m_Agent.SetDestination(destination.position);
         }
     }
 }
