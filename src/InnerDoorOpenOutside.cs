@@ -26,7 +26,7 @@ public class InnerDoorOpenOutside : MonoBehaviour
     void Start()
     {
         m_Animator = GetComponentInParent<Animator>();
-        boxcollider = GetComponentInParent<BoxCollider>();
+        boxcollider = transform.parent.GetComponentInParent<BoxCollider>();
         // The parent's first child is the inside point; the parent must have at least one child or
         // Start throws.
         insideObject = transform.parent.GetChild(0).transform;

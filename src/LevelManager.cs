@@ -154,7 +154,7 @@ public class LevelManager : MonoBehaviour
     {
         if(readytoGo && time > 0)
         {
-            time -= Time.deltaTime;
+            time = Mathf.Max(time - Time.deltaTime, 0);
 
             int minutes = Mathf.FloorToInt(time / 60);
             int seconds = Mathf.FloorToInt(time - minutes * 60);
@@ -484,6 +484,7 @@ public class LevelManager : MonoBehaviour
         }
         m_Player.GetComponent<JoystickEvent>().Stop();
         islevelEnded = true;
+        readytoGo = false;
         LevelState.ArrowNotNeeded();
         m_PlayerCamera.GetComponent<VehicleCamera>().enabled = false;
         // The orbit takes the target the vehicle camera was following, which PlayerSwitching set

@@ -19,7 +19,12 @@ public class OutterDoubleCheck : MonoBehaviour
     public void SwitchOffRoom()
     {
         
-            // Hides the room after 6 s unless a tagged character enters first.
+            // Hides the room after 6 s unless a tagged character enters first; a second call
+            // starts the 6 s again.
+            if (disableRoutine != null)
+            {
+                StopCoroutine(disableRoutine);
+            }
             disableRoutine = StartCoroutine(DisableAllItems());   
     }
 

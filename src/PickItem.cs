@@ -177,14 +177,13 @@ public class PickItem : MonoBehaviour
 							listener.NextState (nextState, this.gameObject);
 						}
 					} else {
-						// Unlike the other jobs, the AI path here shows the action button and
-						// never calls Execute.
 						listener = other.gameObject.GetComponent<AIController> ();
+						aijob = other.gameObject.GetComponent<AIController> ();
 						listener.PlayAnimation ();
-						pickup.gameObject.SetActive (true);
 						if (nextState) {
 							listener.NextState (nextState, this.gameObject);
 						}
+						aijob.Execute ();
 					}
 				}
 			}

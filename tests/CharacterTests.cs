@@ -164,7 +164,7 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
-    public void AnAIDoesItsJobAtOnceButOnlyPlaysAnAnimationWhenTold()
+    public void AnAIDoesEachJobAtOnceWithoutThePlayersButton()
     {
         Scene scene = Play(1);
         GameObject clerk = new GameObject("Clerk") { tag = "Player" };
@@ -181,6 +181,7 @@ public class CharacterTests : GameTest
         foreach (PickItem zone in new[] { drop, toss, flip, wave })
         {
             zone.AI = true;
+            animator.SetInteger("Animation", 0);
             Engine.Enter(body, zone.gameObject);
         }
         Near(new Vector3(1, 0, 31), box.transform.position);
@@ -191,11 +192,7 @@ public class CharacterTests : GameTest
         Assert.False(toss.m_Particles.activeSelf);
         Assert.False(lamp.activeSelf);
         Assert.Equal(1, animator.GetInteger("Animation"));
-
-        animator.SetInteger("Animation", 0);
-        Assert.True(scene.buttons["PickUp"].gameObject.activeSelf);
-        clerk.GetComponent<AIController>().Execute();
-        Assert.Equal(1, animator.GetInteger("Animation"));
+        Assert.False(scene.buttons["PickUp"].gameObject.activeSelf);
     }
 
     [Fact]

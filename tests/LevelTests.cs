@@ -63,6 +63,7 @@ public class LevelTests : GameTest
     {
         Scene scene = Play(1);
         Vector3 cameraStart = scene.playerCamera.transform.position;
+        scene.levelManager.time = 1;
         scene.Enter("Goal1");
         Assert.Equal(RigidbodyConstraints.FreezeAll, scene.Player.GetComponent<Rigidbody>().constraints);
         Assert.False(scene.zones["Goal1"].transform.GetChild(0).gameObject.activeSelf);
@@ -77,6 +78,7 @@ public class LevelTests : GameTest
         Scene.Wait(0.2f);
         Assert.True(LevelState.levelCleared());
         Assert.True(scene.gameManager.m_LevelCompleteWindow.activeSelf);
+        Assert.False(scene.gameManager.m_FailWindow.activeSelf);
     }
 
     [Fact]

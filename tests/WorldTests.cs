@@ -12,6 +12,7 @@ public class WorldTests : GameTest
         Engine.Load(() => { });
         GameObject door = new GameObject("Door");
         Animator animator = door.AddComponent<Animator>();
+        BoxCollider solid = door.AddComponent<BoxCollider>();
         Transform inside = Scene.Child(door, "Inside", new Vector3(0, 0, 2)).transform;
         InnerDoorOpenOutside trigger = Zone<InnerDoorOpenOutside>("Trigger", Vector3.zero, door);
         GameObject hall = new GameObject("Hall");
@@ -33,7 +34,7 @@ public class WorldTests : GameTest
         Engine.Enter(body, trigger.gameObject);
         Assert.True(animator.GetBool("openDoor"));
         Assert.False(inside.gameObject.activeSelf);
-        Assert.False(trigger.GetComponent<BoxCollider>().enabled);
+        Assert.False(trigger.GetComponent<BoxCollider>().enabled || solid.enabled);
         Assert.True(shop.activeSelf);
         Assert.True(check.enabled);
         Scene.Wait(2.05f);
@@ -41,7 +42,7 @@ public class WorldTests : GameTest
         Scene.Wait(3);
         Assert.False(animator.GetBool("openDoor"));
         Assert.True(inside.gameObject.activeSelf);
-        Assert.True(trigger.GetComponent<BoxCollider>().enabled);
+        Assert.True(trigger.GetComponent<BoxCollider>().enabled && solid.enabled);
         Assert.False(hall.activeSelf);
         Assert.True(shop.activeSelf);
         Scene.Wait(1);
@@ -56,6 +57,7 @@ public class WorldTests : GameTest
         Engine.Load(() => { });
         GameObject door = new GameObject("Door");
         Animator animator = door.AddComponent<Animator>();
+        door.AddComponent<BoxCollider>();
         Scene.Child(door, "Inside", Vector3.zero);
         InnerDoorOpenOutside trigger = Zone<InnerDoorOpenOutside>("Trigger", Vector3.zero, door);
         trigger.Tags = new string[0];

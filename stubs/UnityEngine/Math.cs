@@ -94,5 +94,6 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / MathF.PI;
 
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
+        public static float Max(float a, float b) => MathF.Max(a, b);
     }
 }
