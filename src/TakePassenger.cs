@@ -32,9 +32,9 @@ public class TakePassenger : MonoBehaviour
             Utiltiy.LevelState.pointer = endPosition.transform.position;
             this.gameObject.SetActive(false);
         }
-        else if (other.gameObject.layer == 10)
+        else if (other.gameObject.layer == LevelManager.PLAYER)
         {
-            // Any other object on layer 10 gets a hint instead of the pickup.
+            // Any other object on the player layer gets a hint instead of the pickup.
             startText.text = "Come with a bike or Car";
             startCanvas.SetActive(true);
         }

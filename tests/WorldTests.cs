@@ -168,7 +168,7 @@ public class WorldTests : GameTest
         stop.blackScreen = stop.BlackPanel.AddComponent<Image>();
         stop.BlackPanel.SetActive(false);
 
-        GameObject bike = new GameObject("Bike") { layer = 10 };
+        GameObject bike = new GameObject("Bike") { layer = LevelManager.PLAYER };
         Engine.Enter(bike.AddComponent<BoxCollider>(), stop.gameObject);
         Assert.True(stop.startCanvas.activeSelf);
         Assert.Equal("Come with a bike or Car", stop.startText.text);
