@@ -167,9 +167,9 @@ public class TransistionIntoState : MonoBehaviour
             }
             else if(showDoingWrongInfo)
             {
-                var s = FindObjectOfType<GameManagerMaster>();
-                s.setInstructions(instructionsText);
-                s.ShowInstructnions();
+                var gameManagerMaster = FindObjectOfType<GameManagerMaster>();
+                gameManagerMaster.setInstructions(instructionsText);
+                gameManagerMaster.ShowInstructnions();
             }
         }
     }
@@ -179,7 +179,7 @@ public class TransistionIntoState : MonoBehaviour
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        var s = FindObjectOfType<GameManagerMaster>();
-        s.HideInstructions();
+        var gameManagerMaster = FindObjectOfType<GameManagerMaster>();
+        gameManagerMaster.HideInstructions();
     }
 }

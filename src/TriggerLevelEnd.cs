@@ -173,9 +173,9 @@ public class TriggerLevelEnd : MonoBehaviour
                 // set.
                 if (showDoingWrongInfo)
                 {
-                    Utiltiy.GameManagerMaster lIns = FindObjectOfType<Utiltiy.GameManagerMaster>();
-                    lIns.setInstructions(instructionsText);
-                    lIns.ShowInstructnions();
+                    Utiltiy.GameManagerMaster gameManagerMaster = FindObjectOfType<Utiltiy.GameManagerMaster>();
+                    gameManagerMaster.setInstructions(instructionsText);
+                    gameManagerMaster.ShowInstructnions();
                 }
             }
         }
@@ -186,8 +186,8 @@ public class TriggerLevelEnd : MonoBehaviour
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        Utiltiy.GameManagerMaster lIns = FindObjectOfType<Utiltiy.GameManagerMaster>();
-        lIns.HideInstructions();
+        Utiltiy.GameManagerMaster gameManagerMaster = FindObjectOfType<Utiltiy.GameManagerMaster>();
+        gameManagerMaster.HideInstructions();
     }
 
     public enum DetectionBase

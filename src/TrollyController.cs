@@ -24,21 +24,21 @@ public class TrollyController : MonoBehaviour
     /// </summary>
     public void PlaceItem(Transform item)
     {
-        Transform temp = Instantiate(item);
-        temp.position = new Vector3(temp.position.x + offset, temp.position.y, item.position.z + offset);
+        Transform clone = Instantiate(item);
+        clone.position = new Vector3(clone.position.x + offset, clone.position.y, item.position.z + offset);
         offset++;
-        temp.gameObject.SetActive(false);
-        if(temp.GetComponent<Rigidbody>()!=null)
+        clone.gameObject.SetActive(false);
+        if(clone.GetComponent<Rigidbody>()!=null)
         {
             // Without a Rigidbody the clone moves with m_Items instead of being simulated. Destroy
             // takes effect at the end of the frame.
-            Destroy(temp.GetComponent<Rigidbody>());
+            Destroy(clone.GetComponent<Rigidbody>());
         }
         item.gameObject.SetActive(false);
-        temp.SetParent(m_Items);
-        temp.position = item.position;
-        temp.gameObject.SetActive(true);
-        CartItems.Add(temp);
+        clone.SetParent(m_Items);
+        clone.position = item.position;
+        clone.gameObject.SetActive(true);
+        CartItems.Add(clone);
     }
 
     private void OnTriggerEnter(Collider other)
