@@ -46,7 +46,6 @@ public class HookItem : MonoBehaviour
         showUnHookButton();
         // This flag turns on hand IK and lets CheckAndLeave unhook.
         isAvail = true;
-        Quaternion quatRot = transform.rotation;
         if (m_Particles != null)
         {
             m_Particles.SetActive(false);

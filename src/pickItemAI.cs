@@ -123,7 +123,7 @@ public class pickItemAI : MonoBehaviour {
 
                     if (nextState)
                     {
-                        listener.NextState(nextState, this.gameObject.gameObject);
+                        listener.NextState(nextState, this.gameObject);
                     }
                 }
             }
