@@ -2,7 +2,7 @@ using UnityEngine;
 using Utiltiy;
 using Xunit;
 
-/// <summary>Jobs 6 to 9: character switching, joystick walking, the trolley, item zones.</summary>
+/// <summary>Character switching, joystick walking, the trolley, item zones.</summary>
 public class CharacterTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using Utiltiy;
 using Xunit;
 
-/// <summary>Jobs 1 to 5: level start, countdown and fail, success, story zones, tutorial.</summary>
+/// <summary>Level start, countdown and fail, success, story zones, tutorial.</summary>
 public class LevelTests : GameTest
 {
     [Fact]
@@ -72,7 +72,7 @@ public class LevelTests : GameTest
         Scene.Wait(2.9f);
         Assert.False(scene.levelManager.ManagerArrow.gameObject.activeSelf);
         Assert.False(scene.levelManager.m_SecondaryHud.activeSelf);
-        Assert.Equal(new Vector3(0, -3, 0).y, scene.playerCamera.GetComponent<RotateAroundObject>().axis.y);
+        Assert.Equal(-3, scene.playerCamera.GetComponent<RotateAroundObject>().axis.y);
         Assert.NotEqual(cameraStart.x, scene.playerCamera.transform.position.x);
         Assert.False(LevelState.levelCleared());
         Scene.Wait(0.2f);

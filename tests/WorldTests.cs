@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Utiltiy;
 using Xunit;
 
-/// <summary>Jobs 10 to 15: doors, vehicle tail, passenger pickup, vehicle choice, friend, camera and arrow.</summary>
+/// <summary>Doors, vehicle tail, passenger pickup, vehicle choice, friend, camera and arrow.</summary>
 public class WorldTests : GameTest
 {
     [Fact]
